@@ -1,0 +1,84 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SignScript : MonoBehaviour {
+	public GameObject SignCanvas;
+	public GameObject SignHelp;
+	public Text SignHelpText;
+	public GameObject SignText;
+	public Text SignTextText;
+
+	public string thisText;
+
+	public AudioSource audio;
+
+	/// <summary>
+	/// Static flags are shared by every sign, so one sign's enter or exit affects all of them.
+	/// </summary>
+	private static bool bringPanel = false;
+	private static bool hidingPanel = false;
+	private bool textPanelUp = false;
+
+	private static bool canvasUp = false;
+
+	void OnTriggerEnter(Collider other){
+		if(other.name.Equals("Cubie")){
+			bringPanel = true;
+			hidingPanel = false;
+			canvasUp = true;
+			SignCanvas.SetActive(true);
+
+			SignHelpText.text = "Press 'R' to read the sign.";
+
+			SignTextText.text = thisText;
+		}
+	}
+
+	void OnTriggerExit(Collider other){
+		if(other.name.Equals("Cubie")){
+			bringPanel = false;
+			hidingPanel = true;
+			canvasUp = false;
+			SignText.SetActive(false);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(bringPanel){
+			// Alpha steps by 0.2 per frame, so a fade takes about five frames.
+			if(SignHelp.GetComponent<Image>().color.a < 1){
+				Color temp = SignHelp.GetComponent<Image>().color;
+				Color temp2 = new Color(temp.r, temp.g, temp.b, temp.a + 0.2f);
+				SignHelp.GetComponent<Image>().color = temp2;
+				Color temp3 = SignHelpText.color;
+				Color temp4 = new Color(temp3.r, temp3.g, temp3.b, temp3.a + 0.2f);
+				SignHelpText.color = temp4;
+			}
+
+			if(Input.GetKeyDown (KeyCode.R)){
+				// R toggles the full text; the helper prompt follows the new state.
+				SignText.SetActive(!textPanelUp);
+				textPanelUp = !textPanelUp;
+				if(textPanelUp){
+					SignHelpText.text = "Press 'R' to stop reading the sign.";
+				} else {
+					SignHelpText.text = "Press 'R' to read the sign.";
+				}
+			}
+
+			SignCanvas.SetActive(canvasUp);
+		} if(hidingPanel){
+			if(SignHelp.GetComponent<Image>().color.a > 0){
+				Color temp = SignHelp.GetComponent<Image>().color;
+				Color temp2 = new Color(temp.r, temp.g, temp.b, temp.a - 0.2f);
+				SignHelp.GetComponent<Image>().color = temp2;
+				Color temp3 = SignHelpText.color;
+				Color temp4 = new Color(temp3.r, temp3.g, temp3.b, temp3.a - 0.2f);
+				SignHelpText.color = temp4;
+			} else {
+				SignCanvas.SetActive (canvasUp);
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SludgeEmitterHandler : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
