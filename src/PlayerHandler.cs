@@ -73,6 +73,7 @@ public class PlayerHandler : MonoBehaviour {
 		}
 
 		if (Input.GetMouseButtonDown (0) && cur_mat_index == 0 && powerup_on) {
+			sludge_drop ();
 		}
 
 		// Checked every frame, so once health reaches zero the exit window, pause and death

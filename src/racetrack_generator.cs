@@ -10,6 +10,7 @@ public class racetrack_generator : MonoBehaviour {
     public Shader outlineShader;
     public Material lightMaterial;
     bool initialized;
+    bool won;
 
 	// Initialization Variables
 	private int numCylindersCreatedThusFar;
@@ -228,7 +229,9 @@ public class racetrack_generator : MonoBehaviour {
         // pieces have been made.
         if (numCylindersCreatedThusFar > NumCylindersNeededToBeMadeToWin)
         {
-            wonGame();
+            // Update keeps running once time has stopped, so only the first call counts the win.
+            if (!won)
+                wonGame();
         }
         else
         {
@@ -254,6 +257,7 @@ public class racetrack_generator : MonoBehaviour {
 
     void wonGame()
     {
+        won = true;
         Time.timeScale = 0;
         uiInteractions.showGameWonScreen();
     }
