@@ -22,7 +22,7 @@ public class HubTests : Scene
 		Host.Frame();
 		Assert.False(query.activeSelf);
 
-		Touch(portal2, "OnTriggerEnter", cubie.transform);
+		Touch(portal2, "OnTriggerEnter", cubie);
 		Assert.True(query.activeSelf);
 		Assert.Equal("Teleport to Level 2?", text.text);
 		Assert.False(LanveriaMovement.canMove);
@@ -30,18 +30,18 @@ public class HubTests : Scene
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.True(LanveriaMovement.canMove);
 
-		Touch(end, "OnTriggerEnter", cubie.transform);
+		Touch(end, "OnTriggerEnter", cubie);
 		end.buttonInput(0);
 		Host.Frame();
 		Assert.Equal(1, LevelProgressTracker.levelsCleared);
 		Assert.Equal("HomeBase", Application.loadedLevelName);
 
-		Touch(portal2, "OnTriggerEnter", cubie.transform);
+		Touch(portal2, "OnTriggerEnter", cubie);
 		Press("n");
 		Assert.False(query.activeSelf);
 		Assert.True(LanveriaMovement.canMove);
 
-		Touch(other, "OnTriggerEnter", cubie.transform);
+		Touch(other, "OnTriggerEnter", cubie);
 		Assert.Equal("Error handling message.", text.text);
 	}
 
@@ -153,7 +153,7 @@ public class HubTests : Scene
 		Host.Frame();
 		cubie.transform.position = new Vector3(10, -50, 3);
 		cubie.transform.Rotate(0, 30, 0);
-		Touch(catcher, "OnTriggerEnter", cubie.transform);
+		Touch(catcher, "OnTriggerEnter", cubie);
 		Assert.Equal(new Vector3(1, 2, 3), cubie.transform.position);
 		Assert.Equal(90, cubie.transform.eulerAngles.y, 3);
 		Assert.Equal(25, camera.transform.eulerAngles.x, 3);

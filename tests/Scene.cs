@@ -24,9 +24,9 @@ public abstract class Scene
 	}
 
 	/// <summary>Delivers a contact as the physics engine would: the message goes to target, about other.</summary>
-	protected static void Touch(Component target, string message, Component other)
+	protected static void Touch(Component target, string message, Object other)
 	{
-		Collider c = other.GetComponent<Collider>();
+		Collider c = (other as GameObject ?? ((Component)other).gameObject).GetComponent<Collider>();
 		target.gameObject.SendMessage(message, message.Contains("Collision") ? (object)new Collision(c) : c);
 	}
 
