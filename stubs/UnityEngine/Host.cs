@@ -92,7 +92,7 @@ namespace UnityEngine
 			Input.down = new HashSet<string>(Input.held.Except(wasHeld));
 			Input.up = new HashSet<string>(wasHeld.Except(Input.held));
 			wasHeld = new HashSet<string>(Input.held);
-			dt *= Time.timeScale;
+			Time.deltaTime = dt *= Time.timeScale;
 			Time.time += dt;
 			Time.timeSinceLevelLoad += dt;
 
