@@ -31,11 +31,9 @@ namespace UnityEngine
 		/// <summary>What OnGUI drew in the last frame.</summary>
 		public static List<GUIDrawing> drawn = new List<GUIDrawing>();
 
-		/// <summary>Holds a key by Unity's name for it ("w", "space", "up", "escape").</summary>
+		/// <summary>Holds a key by Unity's name for it ("w", "space", "up", "escape"), or a mouse button as "mouse 0".</summary>
 		public static void Hold(string key) { Input.held.Add(key); }
 		public static void Release(string key) { Input.held.Remove(key); }
-		public static void HoldMouse(int button) { Input.held.Add("mouse " + button); }
-		public static void ReleaseMouse(int button) { Input.held.Remove("mouse " + button); }
 		public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 		/// <summary>Makes GUI.Button with this label return true in the next frame's OnGUI.</summary>
 		public static void Click(string label) { click = label; }
@@ -82,7 +80,7 @@ namespace UnityEngine
 		{
 			return scene.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy);
 		}
-		static void Send(string method) { foreach (MonoBehaviour b in Live()) b.Call(method); }
+		static void Send(string method) { foreach (MonoBehaviour b in Live().Where(b => b.started)) b.Call(method); }
 
 		public static void Frames(int count, float dt = 0.02f) { for (int i = 0; i < count; i++) Frame(dt); }
 
