@@ -267,4 +267,239 @@ public class CastleTests : Scene
 		Host.Frame();
 		Assert.False(wall.activeSelf);
 	}
+
+	[Fact]
+	public void C5_WizardsFireLitBricksThatBreakOnWallsAndBoxes()
+	{
+		GameObject player = Obj("Player", "Player");
+		player.transform.position = new Vector3(0, 0, 10);
+		GameObject brick = Prefab("Sludge_Brick", "Fire");
+		brick.AddComponent<Renderer>();
+		brick.AddComponent<Rigidbody>().useGravity = false;
+		brick.AddComponent<SludgeBirckHandler>();
+		brick.AddComponent<Seen>();
+		WizardEnemy wizard = Add<WizardEnemy>("Wizard");
+		wizard.level = 1;
+		wizard.detect_distance = 20;
+		wizard.time_between_shots = 1;
+		Host.Frames(126);
+		Assert.Equal(2, Seen.all.Count);
+		GameObject shot = Seen.all[0];
+		Assert.True(shot.transform.Find("Fire").gameObject.activeSelf);
+		player.transform.position = new Vector3(0, 0, 100);
+		Host.Frames(150);
+		Assert.Equal(2, Seen.all.Count);
+		Vector3 velocity = shot.GetComponent<Rigidbody>().velocity;
+		Assert.Equal(1, velocity.magnitude, 3);
+		Assert.True(velocity.z > 0.99f);
+
+		GameObject box = Obj("Crate", "Box"), wall = Obj("Stone", "Wall");
+		Touch(shot.GetComponent<SludgeBirckHandler>(), "OnTriggerEnter", box);
+		Touch(Seen.all[1].GetComponent<SludgeBirckHandler>(), "OnTriggerEnter", wall);
+		Host.Frame();
+		Assert.False(shot || box || Seen.all[1]);
+		Assert.True(wall);
+
+		wizard.gameObject.SetActive(false);
+		WizardEnemy homing = Add<WizardEnemy>("Wizard2");
+		homing.level = 2;
+		homing.detect_distance = 200;
+		homing.homing_material = new Material((Shader)null);
+		Host.Frames(50);
+		Assert.Equal(3, Seen.all.Count);
+		GameObject chaser = Seen.all[2];
+		Assert.Same(homing.homing_material, chaser.GetComponent<Renderer>().sharedMaterial);
+		Assert.True(chaser.GetComponent<Rigidbody>().velocity.z > 1.5f);
+		chaser.GetComponent<SludgeBirckHandler>().health = 0.5f;
+		Host.Frames(30);
+		Assert.False(chaser);
+		Assert.Equal(4, Seen.all.Count);
+
+		homing.gameObject.SetActive(false);
+		GameObject idle = (GameObject)Object.Instantiate(brick);
+		Host.Frame();
+		Touch(idle.GetComponent<SludgeBirckHandler>(), "OnTriggerEnter", box = Obj("Crate", "Box"));
+		Host.Frame();
+		Assert.True(idle && box);
+	}
+
+	[Fact]
+	public void C6_ButtonsRunTheCutscenesLowerThePlatformAndTheGlass()
+	{
+		PlayerHandler knight = Knight();
+		ButtonController room1 = Add<ButtonController>("Button_Room_1"), room2 = Add<ButtonController>("Button_Room_2");
+		GameObject platform = Obj("Middle_Platform", parent: Obj("Castle"));
+		platform.transform.position = new Vector3(0, 10, 0);
+		MiddlePlatformHandler handler = Add<MiddlePlatformHandler>("Platform_Handler", parent: platform);
+		handler.time_for_cutscene = 1;
+		handler.lower_speed = 10;
+		GameObject emitted = Obj("Fire_Emitted", parent: Obj("Emitter", parent: handler.gameObject));
+		emitted.SetActive(false);
+		GameObject door = Obj("Door", parent: Obj("Wall_With_Door_Maze"));
+		GameObject camera = Obj("Middle_Platform_Camera", parent: Obj("Middle_Platform_Camera_Origin"));
+		camera.SetActive(false);
+		GameObject fires = Obj("Fire_Cube_Origin"), cube = Obj("Fire_Cube", parent: fires);
+		Obj("Front_of_Pool_Respawn").transform.position = new Vector3(5, 0, 5);
+		GameObject messages = Messages(3, 5);
+		GameObject exit = Obj("Portal Exit", parent: Obj("Exit_Spot"));
+		exit.SetActive(false);
+		GameObject end = Obj("Middle_Platform_End");
+		end.transform.position = new Vector3(0, -10, 0);
+		Host.Frame();
+		bar.value = 50;
+		Touch(room1, "OnTriggerEnter", knight);
+		Host.Frame();
+		Touch(room1, "OnTriggerExit", knight);
+		Assert.True(emitted.activeSelf && camera.activeSelf && messages.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(door.activeSelf || fires.activeSelf || cube);
+		Assert.Equal(new Vector3(5, 0, 5), knight.transform.position);
+		Assert.Equal(200, bar.value);
+		Host.Frames(55);
+		Assert.False(camera.activeSelf);
+
+		Touch(room2, "OnTriggerEnter", knight);
+		Host.Frame();
+		Touch(room2, "OnTriggerExit", knight);
+		Assert.True(exit.activeSelf && camera.activeSelf && messages.transform.GetChild(1).gameObject.activeSelf);
+		Host.Frames(99);
+		Assert.True(platform.transform.position.y > -10);
+		Assert.Same(platform.transform, handler.transform.parent);
+		Host.Frames(10);
+		Assert.Same(end.transform, handler.transform.parent);
+		Assert.False(emitted.activeSelf || camera.activeSelf);
+
+		ButtonController button = Add<ButtonController>("Button");
+		HangingGlass glass = Add<HangingGlass>("Glass");
+		glass.transform.position = new Vector3(0, 10, 0);
+		Host.Frame();
+		Touch(button, "OnTriggerEnter", knight);
+		Host.Frames(4);
+		Assert.Equal(8, glass.transform.position.y);
+		Touch(button, "OnTriggerExit", knight);
+		Host.Frames(10);
+		Assert.Equal(10, glass.transform.position.y);
+	}
+
+	[Fact]
+	public void C7_StoryMessageFadesInOnceAndItsTriggerGoes()
+	{
+		GameObject player = Obj("Player", "Player");
+		GUI_Controller gui = Add<GUI_Controller>("Messages");
+		Message_Handler trigger = Add<Message_Handler>("Message 1", parent: gui.gameObject);
+		trigger.message = "The gate is locked.";
+		Host.Frame();
+		Touch(trigger, "OnTriggerEnter", player);
+		Host.Frame();
+		GUIDrawing shown = Host.drawn.Single(d => d.kind == "Label");
+		Host.Frame();
+		Assert.Equal("The gate is locked.", Host.drawn.Single().text);
+		Assert.True(Host.drawn.Single().textColor.a > shown.textColor.a && shown.textColor.a > 0);
+
+		Touch(trigger, "OnTriggerExit", player);
+		shown = Host.drawn.Single();
+		Host.Frame();
+		Assert.True(Host.drawn.Single().textColor.a < shown.textColor.a);
+		Assert.False(trigger);
+	}
+
+	[Fact]
+	public void C8_FireBurnsSludgeAndSticks()
+	{
+		Prefab("SludgeSmoke");
+		Sludge sludge = Add<Sludge>("Sludge");
+		GameObject sludgeFire = Obj("SludgeFire", parent: sludge.gameObject);
+		sludgeFire.SetActive(false);
+		sludge.transform.position = new Vector3(2, 0, 2);
+		Stick stick = Add<Stick>("Stick");
+		GameObject stickFire = Obj("StickFire", parent: stick.gameObject);
+		stickFire.SetActive(false);
+		GameObject torch = Obj("Torch", "Fire");
+		Host.Frame();
+		Touch(sludge, "OnTriggerEnter", torch);
+		Touch(stick, "OnTriggerEnter", torch);
+		Assert.True(sludgeFire.activeSelf && stickFire.activeSelf);
+		Assert.Equal(new Vector3(2, 0, 2), GameObject.Find("SludgeSmoke(Clone)").transform.position);
+		Host.Frames(2, 1.4f);
+		Assert.True(sludge);
+		Host.Frames(46, 1f);
+		Assert.False(sludge);
+		Assert.True(stick);
+		Host.Frames(2, 1f);
+		Assert.False(stick);
+	}
+
+	[Fact]
+	public void C9_ItemsAreCarriedAndDropped()
+	{
+		GameObject player = Obj("Player", "Player");
+		player.transform.position = new Vector3(1, 0, 1);
+		player.transform.Rotate(0, 90, 0);
+		Pickup torch = Add<Pickup>("Torch");
+		Touch(torch, "OnTriggerEnter", player);
+		Assert.Equal(new Vector3(2, 0, 1), torch.transform.position);
+		player.transform.position += new Vector3(0, 0, 5);
+		Assert.Equal(new Vector3(2, 0, 6), torch.transform.position);
+		Press("q");
+		player.transform.position += new Vector3(0, 0, 5);
+		Assert.Equal(new Vector3(2, 0, 6), torch.transform.position);
+
+		PlayerController holder = Add<PlayerController>("Holder");
+		holder.transform.position = new Vector3(7, 1, 7);
+		GameObject log = Obj("Log", "Pickup");
+		Touch(holder, "OnTriggerEnter", log);
+		Assert.Equal(new Vector3(7, 1, 7), log.transform.position);
+		Touch(holder, "OnTriggerEnter", Obj("Rock"));
+		Assert.Equal(1, holder.transform.childCount);
+	}
+
+	[Fact]
+	public void C10_MouseLooksAndAxesMove()
+	{
+		MouseLook look = Add<MouseLook>("Head");
+		Rigidbody body = look.gameObject.AddComponent<Rigidbody>();
+		body.useGravity = false;
+		Host.SetAxis("Mouse X", 1);
+		Host.Frame();
+		Assert.True(body.freezeRotation);
+		Assert.Equal(15, look.transform.eulerAngles.y, 3);
+		Host.SetAxis("Mouse X", 0);
+		Host.SetAxis("Mouse Y", 1);
+		Host.Frame();
+		Assert.Equal(345, look.transform.eulerAngles.x, 3);
+		Host.Frames(5);
+		Assert.Equal(300, look.transform.eulerAngles.x, 3);
+
+		Movement walker = Add<Movement>("Walker");
+		walker.speed = 5;
+		Host.Hold("d");
+		Host.Hold("w");
+		Host.Frames(50);
+		Assert.Equal(new Vector3(5, 0, 5), walker.transform.position);
+	}
+
+	[Fact]
+	public void C11_WaterWaveOffsetFollowsTime()
+	{
+		Renderer water = Add<Renderer>("Water");
+		water.sharedMaterial = new Material((Shader)null);
+		water.sharedMaterial.SetVector("WaveSpeed", new Vector4(1, 2, 0, 0));
+		water.sharedMaterial.SetFloat("_WaveScale", 0.5f);
+		water.gameObject.AddComponent<UnityStandardAssets.Water.WaterBasic>();
+		Host.Frames(30, 1f);
+		Vector4 offset = water.sharedMaterial.GetVector("_WaveOffset");
+		Assert.Equal(0.75f, offset.x, 4);
+		Assert.Equal(0.5f, offset.y, 4);
+		Assert.Equal(0, offset.z);
+	}
+
+	[Fact]
+	public void C12_GasGoesAfterItsLife()
+	{
+		ResultGas gas = Add<ResultGas>("Gas");
+		gas.life = 1;
+		Host.Frames(50);
+		Assert.True(gas);
+		Host.Frames(2);
+		Assert.False(gas);
+	}
 }
