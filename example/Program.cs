@@ -43,5 +43,5 @@ for (int frame = 0; frame < 100000; frame++)
 	if (!banner.enabled)
 		shown = null;
 }
-Console.WriteLine(wonInfo.activeSelf ? "You won! Time scale " + Time.timeScale : "The won screen never showed.");
+Console.WriteLine(wonInfo.activeSelf ? "Won screen shown, time scale " + Time.timeScale : "The won screen never showed.");
 Console.WriteLine("Levels cleared: " + LevelProgressTracker.levelsCleared);

@@ -421,8 +421,9 @@ public class CastleTests : Scene
 		Assert.Equal(new Vector3(2, 0, 2), GameObject.Find("SludgeSmoke(Clone)").transform.position);
 		Host.Frames(2, 1.4f);
 		Assert.True(sludge);
-		Host.Frames(46, 1f);
+		Host.Frame(1f);
 		Assert.False(sludge);
+		Host.Frames(45, 1f);
 		Assert.True(stick);
 		Host.Frames(2, 1f);
 		Assert.False(stick);

@@ -132,7 +132,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public bool enabled = true;
 		public Bounds bounds { get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); } }
 	}
 
@@ -223,7 +222,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		// The host's count of Play calls; there is no sound.
 		public int playCount;
 		public void Play() { playCount++; }

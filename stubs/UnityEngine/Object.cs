@@ -216,16 +216,13 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.invokes.Add(new Host.Invocation(this, methodName, Time.time + time, repeatRate)); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
-		public Coroutine StartCoroutine(string methodName)
+		public void StartCoroutine(string methodName)
 		{
 			IEnumerator routine = (IEnumerator)Call(methodName);
 			Host.coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine));
 			if (!routine.MoveNext()) Host.coroutines.RemoveAt(Host.coroutines.Count - 1);
-			return new Coroutine();
 		}
 	}
-
-	public sealed class Coroutine { }
 
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	public class ExecuteInEditMode : Attribute { }

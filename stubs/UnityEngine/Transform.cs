@@ -77,7 +77,6 @@ namespace UnityEngine
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
 		{
 			if (relativeTo == Space.World) rotation = Quaternion.AngleAxis(angle, axis) * rotation;
