@@ -17,6 +17,9 @@ public class CastleTests : Scene
 	Slider bar;
 	GameObject window;
 
+	// MasterMind's colours, in the order its pegs show them.
+	static readonly string[] colours = { "Red", "Green", "Blue", "Purple", "Pink", "Orange", "Black", "White" };
+
 	public CastleTests() { Seen.all.Clear(); }
 
 	// The castle player with its health bar and the exit window of the health UI.
@@ -105,7 +108,6 @@ public class CastleTests : Scene
 	[Fact]
 	public void C2_ColourCodeGradesRowsAndOpensThePool()
 	{
-		string[] colours = { "Red", "Green", "Blue", "Purple", "Pink", "Orange", "Black", "White" };
 		PlayerHandler knight = Knight();
 		GameObject water = Obj("Pool_Water", parent: Obj("Pool"));
 		water.AddComponent<Renderer>();
@@ -162,7 +164,6 @@ public class CastleTests : Scene
 	// Stands on each peg of a row and presses T until it shows the wanted colour.
 	void SetRow(PlayerHandler knight, int row, string[] wanted)
 	{
-		string[] colours = { "Red", "Green", "Blue", "Purple", "Pink", "Orange", "Black", "White" };
 		for (int column = 0; column < 3; column++)
 		{
 			MMButtonController peg = GameObject.Find("MM" + row + column).GetComponent<MMButtonController>();
