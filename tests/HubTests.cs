@@ -166,4 +166,30 @@ public class HubTests : Scene
 		Press("escape");
 		Assert.True(Time.timeSinceLevelLoad > 0);
 	}
+
+	[Fact]
+	public void H1_EachPortalHasItsTextAndLevels()
+	{
+		Text text = Add<Text>("TeleportQuery");
+		GameObject cubie = Obj("Cubie");
+		string[] names = { "Portal1", "Portal3", "Portal4", "Portal5", "LanveriaLevelPortal", "LanveriaLevelPortal2", "LanveriaLevelPortal3" };
+		string[] texts = { "Level 1?", "Level 3?", "Level 4?", "Level 5?", "Area 2?", "Area 3?", "The End!" };
+		string[] byKey = { "2", "4", "5", "6", "LanveriaLevel2", "LanveriaLevel3", "MainCastle" };
+		string[] byButton = { "2", "6", "8", "12", "LanveriaLevel2", "LanveriaLevel3" };
+		for (int i = 0; i < names.Length; i++)
+		{
+			Portal portal = Add<Portal>(names[i]);
+			portal.teleportQuery = text.gameObject;
+			portal.teleportQueryText = text;
+			Touch(portal, "OnTriggerEnter", cubie);
+			Assert.Equal("Teleport to " + texts[i], text.text);
+			Press("y");
+			Assert.Equal(byKey[i], i < 4 ? Application.loadedLevel.ToString() : Application.loadedLevelName);
+			if (i == 6) break;
+			portal.buttonInput(0);
+			Host.Frame();
+			Assert.Equal(byButton[i], i < 4 ? Application.loadedLevel.ToString() : Application.loadedLevelName);
+			portal.gameObject.SetActive(false);
+		}
+	}
 }

@@ -59,6 +59,12 @@ public class PuzzleTests : Scene
 		Assert.Equal("Area 3 - Room End", label.text);
 		Touch(cubie, "OnTriggerEnter", Obj("AreaSecret"));
 		Assert.Equal("Area ? - Room ?", label.text);
+		string[] rooms = { "Area1Room0.5", "Area1Room1", "Area2Room2.5", "Area2Room2", "Area3Room3.5", "Area3Room3" };
+		foreach (string room in rooms)
+		{
+			Touch(cubie, "OnTriggerEnter", Obj(room));
+			Assert.Equal("Area " + room[4] + " - Room " + room.Substring(9), label.text);
+		}
 	}
 
 	[Fact]
