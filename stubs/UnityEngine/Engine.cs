@@ -132,7 +132,14 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public Bounds bounds { get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); } }
+		public Bounds bounds { get { return Box(transform); } }
+
+		// A collider's and a renderer's box: the object's position and its world scale.
+		internal static Bounds Box(Transform t)
+		{
+			Vector3 s = t.lossyScale;
+			return new Bounds(t.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+		}
 	}
 
 	public class BoxCollider : Collider { }
@@ -197,7 +204,7 @@ namespace UnityEngine
 			set { shared = value; instanced = false; }
 		}
 		public Material sharedMaterial { get { return shared; } set { material = value; } }
-		public Bounds bounds { get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); } }
+		public Bounds bounds { get { return Collider.Box(transform); } }
 
 		internal override Component CloneFor(GameObject owner)
 		{
