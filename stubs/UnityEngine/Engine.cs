@@ -68,8 +68,7 @@ namespace UnityEngine
 					bool inside = true;
 					for (int i = 0; i < 3 && near <= far; i++)
 					{
-						float o = i == 0 ? origin.x : i == 1 ? origin.y : origin.z, dir = i == 0 ? d.x : i == 1 ? d.y : d.z;
-						float lo = i == 0 ? b.min.x : i == 1 ? b.min.y : b.min.z, hi = i == 0 ? b.max.x : i == 1 ? b.max.y : b.max.z;
+						float o = Axis(origin, i), dir = Axis(d, i), lo = Axis(b.min, i), hi = Axis(b.max, i);
 						inside &= o >= lo && o <= hi;
 						if (Math.Abs(dir) < 1e-8f) { if (o < lo || o > hi) near = far + 1; continue; }
 						float t1 = (lo - o) / dir, t2 = (hi - o) / dir;
@@ -82,6 +81,8 @@ namespace UnityEngine
 				}
 			return hitInfo.collider != null;
 		}
+
+		static float Axis(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 	}
 
 	public struct RaycastHit
