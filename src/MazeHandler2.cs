@@ -112,10 +112,10 @@ public class MazeHandler2 : MonoBehaviour {
 		float angle = cell_wall.transform.eulerAngles.y;
 		if (angle >= 85 && angle <= 95) {
 			// The 85-95 window allows float error around a 90 degree turn; rotated walls span one
-			// row depth, others one column width.
-			cell_wall.transform.localScale = new Vector3(cell_wall.transform.localScale.x, cell_wall.transform.localScale.y, BT_distance/num_rows);
-		} else {
+			// column width, others one row depth.
 			cell_wall.transform.localScale = new Vector3(cell_wall.transform.localScale.x, cell_wall.transform.localScale.y, LR_distance/num_cols);
+		} else {
+			cell_wall.transform.localScale = new Vector3(cell_wall.transform.localScale.x, cell_wall.transform.localScale.y, BT_distance/num_rows);
 		}
 	}
 

@@ -426,7 +426,7 @@ public class PlayerScript : MonoBehaviour {
         }
         if (other.gameObject.CompareTag("ORANGE"))
         {
-            rotat = Quaternion.Euler(90f, 0f, 0f);
+            rotat = Quaternion.Euler(-90f, 0f, 0f);
             Physics.gravity = new Vector3(0f, 0f, 9.8f);
             god.transform.rotation = rotat;
             gravMode = 4;

@@ -99,6 +99,7 @@ public class Portal : MonoBehaviour {
 		LanveriaMovement.canMove = true;
 		Rotation.canMove = true;
 		teleportQuery.SetActive(false);
+		windowOpen = false;
 	}
 	
 	void Update(){

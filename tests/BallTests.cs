@@ -101,6 +101,11 @@ public class BallTests : Scene
 		Touch(player, "OnTriggerEnter", Obj("Pad", "WHITE"));
 		Assert.Equal(new Vector3(0, -9.8f, 0), Physics.gravity);
 		Assert.Equal(0, player.god.transform.eulerAngles.z, 3);
+		foreach (string pad in new[] { "ORANGE", "RED" })
+		{
+			Touch(player, "OnTriggerEnter", Obj("Pad", pad));
+			Assert.Equal(-9.8f, Vector3.Dot(player.god.transform.up, Physics.gravity), 3);
+		}
 	}
 
 	[Fact]

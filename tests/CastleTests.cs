@@ -251,7 +251,7 @@ public class CastleTests : Scene
 		foreach (Transform cell in cells)
 		{
 			bool turned = Mathf.Abs(cell.Find("Cell_Wall").eulerAngles.y - 90) < 1;
-			Assert.Equal(turned ? d : w, cell.Find("Cell_Wall").localScale.z, 3);
+			Assert.Equal(turned ? w : d, cell.Find("Cell_Wall").localScale.z, 3);
 			Assert.Equal(turned ? w / 2 : 0, Mathf.Repeat(cell.position.x + 10.001f, w) - 0.001f, 3);
 			Assert.Equal(turned ? 0 : d / 2, Mathf.Repeat(cell.position.z + 0.001f, d) - 0.001f, 3);
 			Assert.True(cell.position.z > d - 0.001f);

@@ -41,6 +41,14 @@ public class HubTests : Scene
 		Assert.False(query.activeSelf);
 		Assert.True(LanveriaMovement.canMove);
 
+		Touch(portal2, "OnTriggerEnter", cubie);
+		portal2.buttonInput(1);
+		Assert.False(query.activeSelf);
+		Assert.True(LanveriaMovement.canMove);
+		Press("y");
+		Assert.Equal("HomeBase", Application.loadedLevelName);
+		Assert.False(query.activeSelf);
+
 		Touch(other, "OnTriggerEnter", cubie);
 		Assert.Equal("Error handling message.", text.text);
 	}
