@@ -52,15 +52,16 @@ public class AntiJumpDetection : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// R works only while inside. Besides moving Cubie back, it clears the sliding state and
-		// frees movement, so a slide that was under way doesn't carry on from the reset spot.
+		// frees movement, so a slide that was under way doesn't carry on from the reset spot;
+		// jumping and rotating stay off until Cubie leaves.
 		if (isInRoom && Input.GetKeyDown(KeyCode.R))
 		{
 			GameObject cubie = GameObject.Find ("Cubie");
 			cubie.transform.position = fallbackPosition;
 			Slip.sliding = false;
 			LanveriaMovement.canMove = true;
-			LanveriaMovement.canJump = true;
-			Rotation.canRotate = true;
+			LanveriaMovement.canJump = false;
+			Rotation.canRotate = false;
 			Slip.vertical = 0;
 			Slip.horizontal = 0;
 		}

@@ -33,7 +33,8 @@ public class FireCubeSpawn : MonoBehaviour {
 		time_reference_destroy = Time.timeSinceLevelLoad;
 		time_reference_spawn = Time.timeSinceLevelLoad;
 		kill_height = pool_base.transform.position.y;
-		time_start = Time.timeSinceLevelLoad;
+		// The drop window starts closed; only activate opens it.
+		time_start = Time.timeSinceLevelLoad - drop_duration;
 	}
 
 	// Update is called once per frame

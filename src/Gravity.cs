@@ -9,7 +9,8 @@ public class Gravity : MonoBehaviour {
 	{
 	}
 
-	void FixedUpdate()
+	// Read every frame, since a key is down only in the frame it is pressed.
+	void Update()
 	{
 		GravControl ();
 	}
@@ -18,7 +19,7 @@ public class Gravity : MonoBehaviour {
 	{
 		int caseSwitch = -1;
 
-		// The checks run in order, so a later key in the same step wins. With w and d pressed
+		// The checks run in order, so a later key in the same frame wins. With w and d pressed
 		// together, gravity goes to -x.
 		if (Input.GetKeyDown ("w")) 
 		{

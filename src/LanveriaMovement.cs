@@ -9,6 +9,7 @@ public class LanveriaMovement : MonoBehaviour {
 	public bool isInAir = false;
 
 	float timeJumped;
+	bool jumpPressed;
 
 	void OnCollisionEnter(Collision hit){
 		if (hit.gameObject.tag == "Floor") {
@@ -63,14 +64,19 @@ public class LanveriaMovement : MonoBehaviour {
 		if (isInAir && Time.time - 1 >= timeJumped) {
 			isInAir = false;
 		}
+
+		// Kept for the next physics step, which may not run in this frame.
+		if (Input.GetKeyDown(KeyCode.Space)) {
+			jumpPressed = true;
+		}
 	}
 	
 	void FixedUpdate(){
-		// GetKeyDown inside FixedUpdate can miss presses on frames with no physics step.
-		if(canMove && !isInAir && canJump && Input.GetKeyDown(KeyCode.Space)){
+		if(canMove && !isInAir && canJump && jumpPressed){
 			isInAir = true;
 			timeJumped = Time.time;
 			GetComponent<Rigidbody>().velocity += Vector3.up * 5;
 		}
+		jumpPressed = false;
 	}
 }

@@ -11,7 +11,7 @@ public class MMButtonController : MonoBehaviour {
 
 	private Renderer rend;
 	private bool on_button;
-	private int next_color;
+	private int next_color = 1;
 	// Use this for initialization
 	void Start () {
 		rend = GetComponent<Renderer>();
@@ -22,8 +22,7 @@ public class MMButtonController : MonoBehaviour {
 	void Update () {
 		if (alive) {
 			if (on_button && Input.GetKeyDown(key)) {
-				// Wraps before use, so materials are shown 0,1,...,Length-1,0; the first press
-				// shows materials[0] again, which Start already set.
+				// Wraps before use; Start shows materials[0], so presses show 1,...,Length-1,0.
 				if (next_color == materials.Length) {
 					next_color = 0;
 				}

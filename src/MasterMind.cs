@@ -60,8 +60,8 @@ public class MasterMind : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (playing) {
-			// cur_try runs 0..num_tries; press 0 only reveals row 0 without grading, so the
-			// penalty on it has no fire cubes.
+			// cur_try runs 0..num_tries; press 0 only reveals row 0 without grading, so it has
+			// no penalty.
 			if (Input.GetKeyDown (key) && (cur_try <= num_tries)) {
 				// spawn row
 				// check input: spawn fire if incorrect
@@ -70,11 +70,11 @@ public class MasterMind : MonoBehaviour {
 					correct = check_row(cur_try - 1);
 				}
 				if (!correct) {
-					GameObject player = GameObject.FindGameObjectWithTag("Player");
-					// Damage is four times current health, which should reduce health to zero or
-					// below whatever its value.
-					player.GetComponent<PlayerHandler>().handle_health_decrease(player.GetComponent<PlayerHandler>().current_health * 4);
 					if (cur_try != 0) {
+						GameObject player = GameObject.FindGameObjectWithTag("Player");
+						// Four times current health, scaled by the frame time in
+						// handle_health_decrease, so a miss takes a share of what is left.
+						player.GetComponent<PlayerHandler>().handle_health_decrease(player.GetComponent<PlayerHandler>().current_health * 4);
 						GameObject.Find("Fire_Cube_Origin").GetComponent<FireCubeSpawn>().activate = true;
 					}
 					
@@ -186,9 +186,8 @@ public class MasterMind : MonoBehaviour {
 	// generates a code that you need to match. Repeated colors are allowed
 	void gen_code() {
 		for (int i = 0; i < num_cols; i++) {
-			// The int Range upper bound is exclusive, so the last colour in the list is never
-			// drawn.
-			int rand = Random.Range(0, list_of_colors.Length - 1);
+			// The int Range upper bound is exclusive, so every colour in the list can be drawn.
+			int rand = Random.Range(0, list_of_colors.Length);
 			code[i] = list_of_colors[rand];
 		}
 	}

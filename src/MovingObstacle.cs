@@ -10,10 +10,6 @@ using UnityEngine;
  */
 public class MovingObstacle : MonoBehaviour
 {
-	/// <summary>
-	/// Distance per frame, because Start multiplies it by the first frame's deltaTime; it never
-	/// changes afterwards.
-	/// </summary>
 	private float speed; // meters/meters per seconds
 	private racetrack_generator racetrackScript;
 	private bool movingForward = false;
@@ -24,7 +20,7 @@ public class MovingObstacle : MonoBehaviour
 		racetrackScript = GameObject.Find("raceTrack").GetComponent<racetrack_generator>();
 		racetrackScript.init();
 		// The integer overload excludes the upper bound, so the base speed is 5, 6 or 7.
-		speed = Random.Range(5, 8) * Time.deltaTime;
+		speed = Random.Range(5, 8);
 		// About half of the obstacles start with a negative speed, which reverses which way
 		// movingForward sends them.
 		speed *= (Random.Range(0, 100) < 50 ? -1 : 1);
@@ -46,6 +42,6 @@ public class MovingObstacle : MonoBehaviour
 		}
 
 		int directionIndex = movingForward ? 1 : -1;
-		transform.position += transform.right * speed * directionIndex;
+		transform.position += transform.right * speed * directionIndex * Time.deltaTime;
 	}
 }

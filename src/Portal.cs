@@ -66,7 +66,6 @@ public class Portal : MonoBehaviour {
 				Application.LoadLevel(2);
 			} else if(currentPortal.Equals("Portal2")){
 				Debug.Log ("Going to Level 2.");
-				// Scene indices here differ from those used for the Y key in Update.
 				Application.LoadLevel(5);
 			} else if(currentPortal.Equals ("Portal3")){
 				Debug.Log ("Going to Level 3.");
@@ -111,16 +110,16 @@ public class Portal : MonoBehaviour {
 					Application.LoadLevel(2);
 				} else if(currentPortal.Equals("Portal2")){
 					Debug.Log ("Going to Level 2.");
-					Application.LoadLevel (3);
+					Application.LoadLevel (5);
 				} else if(currentPortal.Equals ("Portal3")){
 					Debug.Log ("Going to Level 3.");
-					Application.LoadLevel(4);
+					Application.LoadLevel(6);
 				} else if(currentPortal.Equals ("Portal4")){
 					Debug.Log ("Going to Level 4.");
-					Application.LoadLevel (5);
+					Application.LoadLevel (8);
 				} else if(currentPortal.Equals ("Portal5")){
 					Debug.Log ("Going to Level 5.");
-					Application.LoadLevel (6);
+					Application.LoadLevel (12);
 				} else if(currentPortal.Equals ("LanveriaLevelPortal")){
 					Debug.Log ("Going to Area 2.");
 					Application.LoadLevel ("LanveriaLevel2");
@@ -129,9 +128,9 @@ public class Portal : MonoBehaviour {
 					Application.LoadLevel ("LanveriaLevel3");
 				} else if (currentPortal.Equals ("LanveriaLevelPortal3")){
 					Debug.Log ("Done...?");
-					// Unlike the button path, this branch loads MainCastle and does not count a
-					// cleared level.
-					Application.LoadLevel ("MainCastle");
+					// Counts the level as cleared before returning to HomeBase, as the button does.
+					GameObject.Find ("MasterLevelHandler").GetComponent<LevelProgressTracker>().inc_level ();
+					Application.LoadLevel ("HomeBase");
 				} else {
 					Debug.Log ("Going to Level idk lol this is an error");
 				}

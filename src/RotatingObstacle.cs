@@ -6,9 +6,8 @@ public class RotatingObstacle : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // The step is taken once from the first frame's deltaTime, so the spin per frame stays
-        // fixed from then on and does not follow the frame rate.
-        speed = Random.Range(15, 28) * Time.deltaTime;
+        // Degrees per second.
+        speed = Random.Range(15, 28);
         // Gives about a 50% chance of spinning the other way.
         if (Random.Range(0, 100) < 50)
         {
@@ -18,6 +17,6 @@ public class RotatingObstacle : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        transform.Rotate(0,0,speed);
+        transform.Rotate(0,0,speed * Time.deltaTime);
 	}
 }

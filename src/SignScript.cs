@@ -13,9 +13,10 @@ public class SignScript : MonoBehaviour {
 	public AudioSource audio;
 
 	/// <summary>
-	/// Static flags are shared by every sign, so one sign's enter or exit affects all of them.
+	/// Only the sign Cubie is at brings the panels up; the static flags are shared by every sign,
+	/// so one sign's enter or exit affects all of them.
 	/// </summary>
-	private static bool bringPanel = false;
+	private bool bringPanel = false;
 	private static bool hidingPanel = false;
 	private bool textPanelUp = false;
 
@@ -40,6 +41,7 @@ public class SignScript : MonoBehaviour {
 			hidingPanel = true;
 			canvasUp = false;
 			SignText.SetActive(false);
+			textPanelUp = false;
 		}
 	}
 	

@@ -25,7 +25,9 @@ public class Slip : MonoBehaviour {
 					} 
 				}
 
-					sliding = true;
+					// With no direction held, Cubie waits as at a pillar until one is pressed.
+					sliding = horizontal != 0 || vertical != 0;
+					hitPillar = !sliding;
 			} else if(this.gameObject.name.Contains ("Pillar")){
 				horizontal = 0;
 				vertical = 0;

@@ -12,8 +12,8 @@ public class UI_Scripting : MonoBehaviour {
 
     private Text levelText;
     /// <summary>
-    /// A zero vector means no base scale has been recorded yet; it is captured on the first growth
-    /// step.
+    /// A zero vector means no base scale has been recorded yet; the first growth step records the
+    /// scale it started from.
     /// </summary>
     private Vector3 originalScale = new Vector3(0, 0, 0);
 
@@ -100,7 +100,7 @@ public class UI_Scripting : MonoBehaviour {
         levelText.transform.localScale *= 1.01f;
         if (originalScale == new Vector3(0,0,0))
         {
-            originalScale = levelText.transform.localScale;
+            originalScale = levelText.transform.localScale / 1.01f;
         }
         if (Vector3.Magnitude(levelText.transform.localScale) > 3 * Vector3.Magnitude(originalScale))
         {
@@ -112,9 +112,9 @@ public class UI_Scripting : MonoBehaviour {
         }
         else
         {
-            // Each call that has not yet passed the limit schedules another InvokeRepeating, so
-            // the growth steps pile up and speed up.
-            InvokeRepeating("increaseLevelTextSize", 0, 0.5f);
+            // Replaces any pending step, so one step runs each half second.
+            CancelInvoke("increaseLevelTextSize");
+            InvokeRepeating("increaseLevelTextSize", 0.5f, 0.5f);
         }
     }
 }

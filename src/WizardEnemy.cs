@@ -8,7 +8,7 @@ public class WizardEnemy : MonoBehaviour {
 	public float time_between_shots;
 	public Material homing_material;
 
-	private float start_time = Time.timeSinceLevelLoad;
+	private float start_time;
 
 	private GameObject player;
 	private GameObject homing_brick_obj;
@@ -17,6 +17,7 @@ public class WizardEnemy : MonoBehaviour {
 
 	void Start () {
 		player = GameObject.FindGameObjectWithTag ("Player");
+		start_time = Time.timeSinceLevelLoad;
 	}
 
 	void Update () {

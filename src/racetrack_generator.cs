@@ -388,8 +388,8 @@ public class racetrack_generator : MonoBehaviour {
         GameObject obstacle = GameObject.CreatePrimitive(PrimitiveType.Cube);
         obstacles.Add(obstacle);
         obstacle.name = "obstacle";
-        changeObstacleColorBasedUponPlayerHealth(obstacle);
         setColor(obstacle, Color.gray);
+        changeObstacleColorBasedUponPlayerHealth(obstacle);
         obstacle.transform.localScale = size;
         // Random roll around the track axis, so blocks cross the track at any angle.
         obstacle.transform.rotation = Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 360));

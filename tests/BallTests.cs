@@ -199,7 +199,7 @@ public class BallTests : Scene
 		Gravity gravity = Add<Gravity>("Gravity");
 		Press("w");
 		Assert.Equal(new Vector3(0, 9.81f, 0), Physics.gravity);
-		Press("d");
+		Press("d", 1, 0.005f);
 		Assert.Equal(new Vector3(-9.81f, 0, 0), Physics.gravity);
 	}
 }

@@ -130,7 +130,7 @@ public class CastleTests : Scene
 		Assert.Equal(3, code.Length);
 
 		Press("h");
-		Assert.True(bar.value < 200);
+		Assert.Equal(200, bar.value);
 		Assert.NotNull(GameObject.Find("MM02"));
 		Assert.Null(GameObject.Find("MM12"));
 		string[] wrong = { code[1], "White", "White" };
@@ -168,7 +168,7 @@ public class CastleTests : Scene
 		{
 			MMButtonController peg = GameObject.Find("MM" + row + column).GetComponent<MMButtonController>();
 			Touch(peg, "OnTriggerEnter", knight);
-			for (int i = 0; i <= System.Array.IndexOf(colours, wanted[column]); i++)
+			for (int i = 0; i < System.Array.IndexOf(colours, wanted[column]); i++)
 				Press("t");
 			Touch(peg, "OnTriggerExit", knight);
 		}
@@ -186,6 +186,9 @@ public class CastleTests : Scene
 		spawner.max_num_cubes = 3;
 		spawner.drop_height = 20;
 		Host.Frames(25);
+		Assert.Equal(0, spawner.transform.childCount);
+		spawner.activate = true;
+		Host.Frames(15);
 		Assert.Equal(2, spawner.transform.childCount);
 		Host.Frames(75);
 		Assert.Equal(3, spawner.num_cubes);

@@ -27,7 +27,7 @@ public class HubTests : Scene
 		Assert.Equal("Teleport to Level 2?", text.text);
 		Assert.False(LanveriaMovement.canMove);
 		Press("y");
-		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(5, Application.loadedLevel);
 		Assert.True(LanveriaMovement.canMove);
 
 		Touch(end, "OnTriggerEnter", cubie);
@@ -178,12 +178,13 @@ public class HubTests : Scene
 	[Fact]
 	public void H1_EachPortalHasItsTextAndLevels()
 	{
+		LevelProgressTracker.levelsCleared = 0;
+		Add<LevelProgressTracker>("MasterLevelHandler");
 		Text text = Add<Text>("TeleportQuery");
 		GameObject cubie = Obj("Cubie");
 		string[] names = { "Portal1", "Portal3", "Portal4", "Portal5", "LanveriaLevelPortal", "LanveriaLevelPortal2", "LanveriaLevelPortal3" };
 		string[] texts = { "Level 1?", "Level 3?", "Level 4?", "Level 5?", "Area 2?", "Area 3?", "The End!" };
-		string[] byKey = { "2", "4", "5", "6", "LanveriaLevel2", "LanveriaLevel3", "MainCastle" };
-		string[] byButton = { "2", "6", "8", "12", "LanveriaLevel2", "LanveriaLevel3" };
+		string[] levels = { "2", "6", "8", "12", "LanveriaLevel2", "LanveriaLevel3", "HomeBase" };
 		for (int i = 0; i < names.Length; i++)
 		{
 			Portal portal = Add<Portal>(names[i]);
@@ -192,12 +193,13 @@ public class HubTests : Scene
 			Touch(portal, "OnTriggerEnter", cubie);
 			Assert.Equal("Teleport to " + texts[i], text.text);
 			Press("y");
-			Assert.Equal(byKey[i], i < 4 ? Application.loadedLevel.ToString() : Application.loadedLevelName);
-			if (i == 6) break;
+			Assert.Equal(levels[i], i < 4 ? Application.loadedLevel.ToString() : Application.loadedLevelName);
+			Host.SetLevel("Scene");
 			portal.buttonInput(0);
 			Host.Frame();
-			Assert.Equal(byButton[i], i < 4 ? Application.loadedLevel.ToString() : Application.loadedLevelName);
+			Assert.Equal(levels[i], i < 4 ? Application.loadedLevel.ToString() : Application.loadedLevelName);
 			portal.gameObject.SetActive(false);
 		}
+		Assert.Equal(2, LevelProgressTracker.levelsCleared);
 	}
 }

@@ -34,7 +34,8 @@ public class PuzzleTests : Scene
 		Press("space");
 		Assert.Equal(10, body.velocity.y);
 		Host.Frames(50);
-		Press("space");
+		Press("space", 1, 0.005f);
+		Host.Frames(2, 0.005f);
 		Assert.Equal(15, body.velocity.y);
 
 		LanveriaMovement.canMove = false;
@@ -171,6 +172,13 @@ public class PuzzleTests : Scene
 		Touch(end, "OnTriggerEnter", cubie);
 		Assert.True(LanveriaMovement.canMove);
 		Assert.False(Slip.sliding);
+
+		Touch(ice, "OnTriggerEnter", cubie);
+		Assert.False(LanveriaMovement.canMove);
+		Vector3 waiting = cubie.transform.position;
+		Press("a");
+		Host.Frames(5);
+		Assert.True(cubie.transform.position.x < waiting.x);
 	}
 
 	[Fact]
@@ -192,6 +200,7 @@ public class PuzzleTests : Scene
 		Press("r");
 		Assert.Equal(new Vector3(1, 0, 1), cubie.transform.position);
 		Assert.False(Slip.sliding);
+		Assert.False(LanveriaMovement.canJump);
 
 		Touch(room, "OnTriggerExit", cubie);
 		Assert.Equal(10, camera.transform.position.y);
@@ -329,6 +338,9 @@ public class PuzzleTests : Scene
 		sign.SignText = sign.SignTextText.gameObject;
 		sign.thisText = "Beware the ice.";
 		sign.SignCanvas.SetActive(false);
+		GameObject otherText = Obj("OtherSignText");
+		otherText.SetActive(false);
+		((GameObject)Object.Instantiate(sign.gameObject)).GetComponent<SignScript>().SignText = otherText;
 		GameObject cubie = Obj("Cubie");
 		Touch(sign, "OnTriggerEnter", cubie);
 		Assert.True(sign.SignCanvas.activeSelf);
@@ -340,6 +352,7 @@ public class PuzzleTests : Scene
 
 		Press("r");
 		Assert.True(sign.SignText.activeSelf);
+		Assert.False(otherText.activeSelf);
 		Assert.Equal("Beware the ice.", sign.SignTextText.text);
 		Assert.Equal("Press 'R' to stop reading the sign.", sign.SignHelpText.text);
 		Press("r");

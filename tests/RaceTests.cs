@@ -53,15 +53,20 @@ public class RaceTests : Scene
 		Assert.InRange(at.z, 0, 100);
 
 		Text banner = GameObject.Find("LevelInfo").GetComponent<Text>();
-		bool level2 = false, grown = false, hidden = false;
+		float level2 = 0, scale = 0, later = 0;
 		for (int i = 0; i < 2000 && !wonInfo.activeSelf; i++)
 		{
 			Host.Frame();
-			level2 |= banner.enabled && banner.text == "LEVEL 2";
-			grown |= level2 && banner.transform.localScale.x > 2;
-			hidden |= level2 && grown && !banner.enabled && banner.transform.localScale.x < 1.1f;
+			if (banner.enabled && banner.text == "LEVEL 2" && level2 == 0)
+			{
+				level2 = Time.time;
+				scale = banner.transform.localScale.x;
+			}
+			if (level2 > 0 && Time.time - level2 < 1.1f)
+				later = banner.transform.localScale.x;
 		}
-		Assert.True(hidden);
+		// The banner grows by 1% each half second.
+		Assert.Equal(scale * 1.01f * 1.01f, later, 4);
 		Assert.False(pieces[0]);
 		Assert.Equal(4, Pieces(track).Length);
 		Assert.True(wonInfo.activeSelf);
@@ -153,6 +158,12 @@ public class RaceTests : Scene
 		float step = Mathf.Repeat(angles[1] - angles[0] + 180, 360) - 180;
 		Assert.NotEqual(0, step, 3);
 		Assert.Equal(step, Mathf.Repeat(angles[2] - angles[1] + 180, 360) - 180, 3);
+
+		Vector3 before = mover.transform.position;
+		Host.Frame(0.01f);
+		Vector3 half = mover.transform.position - before;
+		Host.Frame();
+		Assert.Equal(2 * half.magnitude, (mover.transform.position - before - half).magnitude, 4);
 
 		Vector3 start = mover.transform.position, right = mover.transform.right;
 		float farthest = 0;

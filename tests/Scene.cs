@@ -30,12 +30,12 @@ public abstract class Scene
 		target.gameObject.SendMessage(message, message.Contains("Collision") ? (object)new Collision(c) : c);
 	}
 
-	/// <summary>Holds a key for some frames, then runs the frame that sees it come up.</summary>
-	protected static void Press(string key, int frames = 1)
+	/// <summary>Holds a key for some frames of dt seconds, then runs the frame that sees it come up.</summary>
+	protected static void Press(string key, int frames = 1, float dt = 0.02f)
 	{
 		Host.Hold(key);
-		Host.Frames(frames);
+		Host.Frames(frames, dt);
 		Host.Release(key);
-		Host.Frame();
+		Host.Frame(dt);
 	}
 }
