@@ -114,7 +114,7 @@ public class UI_Scripting : MonoBehaviour {
         {
             // Replaces any pending step, so one step runs each half second.
             CancelInvoke("increaseLevelTextSize");
-            InvokeRepeating("increaseLevelTextSize", 0.5f, 0.5f);
+            Invoke("increaseLevelTextSize", 0.5f);
         }
     }
 }
