@@ -69,7 +69,7 @@ public class Area2Puzzle2Manager : MonoBehaviour {
 				}
 				// Random.value can return exactly 1.0, which gives 6. The next check folds that
 				// into 5, so brown covers [5/6, 1]. For example, 0.5 becomes 3, which is green.
-				int randomColorNum = (int) ((Random.value) * 6);
+				int randomColorNum = (int) (Random.value * 6);
 				if (randomColorNum == 6) {
 					randomColorNum = 5;
 				}

@@ -118,12 +118,12 @@ public class Area3Room1 : MonoBehaviour {
 					int which = Random.Range(0, 2);
 					// Only at the target tile do floor and ceiling get opposite colors; the
 					// unequal condition guarantees that one is white and the other black.
-					Color floorColor = (which == 0) ? Color.white : Color.black;;
-					Color ceilingColor = (which == 1) ? Color.white : Color.black;;
+					Color floorColor = (which == 0) ? Color.white : Color.black;
+					Color ceilingColor = (which == 1) ? Color.white : Color.black;
 					floorCol.GetChild(j).gameObject.GetComponent<Renderer>().material.color = floorColor;
 					ceilingCol.GetChild(j).gameObject.GetComponent<Renderer>().material.color = ceilingColor;
 				} else {
-					Color randomBlackOrWhite = (Random.Range(0, 2) == 0) ? Color.white : Color.black;;
+					Color randomBlackOrWhite = (Random.Range(0, 2) == 0) ? Color.white : Color.black;
 					floorCol.GetChild(j).gameObject.GetComponent<Renderer>().material.color = randomBlackOrWhite;
 					ceilingCol.GetChild(j).gameObject.GetComponent<Renderer>().material.color = randomBlackOrWhite;
 				}

@@ -38,10 +38,10 @@ public class Area3Room2 : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Transform S1 = base.transform.FindChild("4Sudoku1");
-		Transform S2 = base.transform.FindChild("4Sudoku2");
-		Transform S3 = base.transform.FindChild("4Sudoku3");
-		Transform S4 = base.transform.FindChild("4Sudoku4");
+		Transform S1 = transform.FindChild("4Sudoku1");
+		Transform S2 = transform.FindChild("4Sudoku2");
+		Transform S3 = transform.FindChild("4Sudoku3");
+		Transform S4 = transform.FindChild("4Sudoku4");
 
 		S1A1 = S1.FindChild("A1").GetChild (0).GetChild (0).GetComponent<Text>();
 		S1A2 = S1.FindChild("A2").GetChild (0).GetChild (0).GetComponent<Text>();

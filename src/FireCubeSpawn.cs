@@ -68,7 +68,7 @@ public class FireCubeSpawn : MonoBehaviour {
 		// used; because num_cubes also drops when cubes die, a slot can be overwritten while its
 		// old cube still lives.
 		fire_cubes [num_cubes] = fire_cube;
-		(fire_cube.transform).parent = fire_origin.transform;
+		fire_cube.transform.parent = fire_origin.transform;
 		fire_cube.SetActive (true);
 
 	}
@@ -118,7 +118,7 @@ public class FireCubeSpawn : MonoBehaviour {
 	/// </summary>
 	Vector3 fix_position(Vector3 current_position) {
 		Vector3 fixed_pos;
-		Vector3 previous_position = (fire_cubes [num_cubes - 2]).transform.position;
+		Vector3 previous_position = fire_cubes [num_cubes - 2].transform.position;
 		GameObject cur_cube = fire_cubes [num_cubes - 1];
 		Vector3 cur_rend = cur_cube.GetComponent<Renderer> ().bounds.size;
 		float max_x_offset = max_x/10f + cur_rend.x;

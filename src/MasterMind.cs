@@ -116,8 +116,8 @@ public class MasterMind : MonoBehaviour {
 				spawn_point.name = "MM" + i + j;
 				// Centres each peg in its cell: with LR_distance 9 and 3 columns, column 1 sits at
 				// left wall x + 3 + 1.5.
-				float new_LR_pos = ((LR_distance / num_cols) * (float)(j)) + left_wall.transform.position.x;
-				float new_FB_pos = ((FB_distance / num_rows) * (float)(i)) + front_wall.transform.position.z;
+				float new_LR_pos = ((LR_distance / num_cols) * j) + left_wall.transform.position.x;
+				float new_FB_pos = ((FB_distance / num_rows) * i) + front_wall.transform.position.z;
 				Vector3 new_pos = new Vector3(new_LR_pos + (LR_distance/(2 *num_cols)), pool_base.transform.position.y, new_FB_pos + (FB_distance/(2*num_rows)));
 				spawn_point.transform.position = new_pos;
 				spawn_points [i, j] = spawn_point;

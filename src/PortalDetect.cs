@@ -29,7 +29,7 @@ public class PortalDetect : MonoBehaviour {
 		// Draws only the first 10 units of the 100-unit cast.
 		Debug.DrawRay (transform.position, -forward * 10, Color.green); 
 		if (Physics.Raycast (transform.position, -forward, out hit, 100)) {
-			return hit.collider.gameObject.tag == whatToLookFor ? true : false;
+			return hit.collider.gameObject.tag == whatToLookFor;
 		}
 		return false;
 	}

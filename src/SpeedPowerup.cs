@@ -83,7 +83,7 @@ public class SpeedPowerup : MonoBehaviour {
     // Section on destroying powerup balls
     void OnTriggerEnter(Collider other)
     {
-        if (other.tag == ("Player") ){
+        if (other.tag == "Player"){
             // Deactivated rather than destroyed; the racetrack piece it is parented to destroys it
             // later.
             gameObject.SetActive(false);

@@ -105,7 +105,7 @@ public class UI_Scripting : MonoBehaviour {
         if (Vector3.Magnitude(levelText.transform.localScale) > 3 * Vector3.Magnitude(originalScale))
         {
             levelText.transform.localScale = originalScale;
-            originalScale = new Vector3(0, 0, 0); ;
+            originalScale = new Vector3(0, 0, 0);
             levelText.enabled = false;
             CancelInvoke("increaseLevelTextSize");
             return;

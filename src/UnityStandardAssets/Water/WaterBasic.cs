@@ -8,8 +8,6 @@ namespace UnityStandardAssets.Water
 		[ExecuteInEditMode]
 		public class WaterBasic : MonoBehaviour 
 		{
-				public WaterBasic() {}
-		
 				void Update () 
 				{
 						Renderer renderer 		= GetComponent<Renderer> ();
