@@ -62,8 +62,7 @@ public class FireCubeSpawn : MonoBehaviour {
 		GameObject fire_cube = (GameObject)Instantiate (Resources.Load ("Fire_Cube"));
 		fire_cube.name = "Fire_Cube";
 		int wave = calc_wave ();
-		Vector3 max_bound = find_cube_position (wave);
-		fire_cube.transform.position = max_bound;
+		fire_cube.transform.position = find_cube_position (wave);
 		// Stored at num_cubes before the increment in Update, so slots 0..max_num_cubes-1 are
 		// used; because num_cubes also drops when cubes die, a slot can be overwritten while its
 		// old cube still lives.

@@ -50,12 +50,10 @@ public class SignScript : MonoBehaviour {
 		if(bringPanel){
 			// Alpha steps by 0.2 per frame, so a fade takes about five frames.
 			if(SignHelp.GetComponent<Image>().color.a < 1){
-				Color temp = SignHelp.GetComponent<Image>().color;
-				Color temp2 = new Color(temp.r, temp.g, temp.b, temp.a + 0.2f);
-				SignHelp.GetComponent<Image>().color = temp2;
-				Color temp3 = SignHelpText.color;
-				Color temp4 = new Color(temp3.r, temp3.g, temp3.b, temp3.a + 0.2f);
-				SignHelpText.color = temp4;
+				Color helpColor = SignHelp.GetComponent<Image>().color;
+				SignHelp.GetComponent<Image>().color = new Color(helpColor.r, helpColor.g, helpColor.b, helpColor.a + 0.2f);
+				Color textColor = SignHelpText.color;
+				SignHelpText.color = new Color(textColor.r, textColor.g, textColor.b, textColor.a + 0.2f);
 			}
 
 			if(Input.GetKeyDown (KeyCode.R)){
@@ -72,12 +70,10 @@ public class SignScript : MonoBehaviour {
 			SignCanvas.SetActive(canvasUp);
 		} if(hidingPanel){
 			if(SignHelp.GetComponent<Image>().color.a > 0){
-				Color temp = SignHelp.GetComponent<Image>().color;
-				Color temp2 = new Color(temp.r, temp.g, temp.b, temp.a - 0.2f);
-				SignHelp.GetComponent<Image>().color = temp2;
-				Color temp3 = SignHelpText.color;
-				Color temp4 = new Color(temp3.r, temp3.g, temp3.b, temp3.a - 0.2f);
-				SignHelpText.color = temp4;
+				Color helpColor = SignHelp.GetComponent<Image>().color;
+				SignHelp.GetComponent<Image>().color = new Color(helpColor.r, helpColor.g, helpColor.b, helpColor.a - 0.2f);
+				Color textColor = SignHelpText.color;
+				SignHelpText.color = new Color(textColor.r, textColor.g, textColor.b, textColor.a - 0.2f);
 			} else {
 				SignCanvas.SetActive (canvasUp);
 			}

@@ -26,7 +26,7 @@ public class WizardEnemy : MonoBehaviour {
 			if (Time.timeSinceLevelLoad - start_time >= time_between_shots) {
 				active = true;
 				start_time = Time.timeSinceLevelLoad;
-				GameObject brick = spawn_brick ();
+				spawn_brick ();
 			}
 			else {
 				active = false;

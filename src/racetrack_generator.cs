@@ -188,8 +188,7 @@ public class racetrack_generator : MonoBehaviour {
         if (posNow.z > racetrackLength * 2 + currFirstLampPosZ)
         {
             lampFirstLampPosZ = -racetrackLength + racetrackPieces[1].cylinder.transform.position.z;
-            Transform nextHighestParent = racetrackPieces[1].surroundingWalls.transform;
-            highestParent = nextHighestParent;
+            highestParent = racetrackPieces[1].surroundingWalls.transform;
             stuff = highestParent.transform.GetChild(0);
         }
 
@@ -513,9 +512,7 @@ public class racetrack_generator : MonoBehaviour {
         rend.material = lightMaterial;
 
         float intensity = 0.5f;
-        Color baseCol = baseColor;
-
-        Color lampCol = baseCol * Mathf.LinearToGammaSpace(intensity);
+        Color lampCol = baseColor * Mathf.LinearToGammaSpace(intensity);
 
         rend.material.globalIlluminationFlags = MaterialGlobalIlluminationFlags.RealtimeEmissive;
         rend.material.SetColor("_EmissionColor", lampCol);
