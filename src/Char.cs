@@ -81,29 +81,29 @@ public class Char : MonoBehaviour
 	{
 		if (Input.GetKey ("up")) 
 		{
-			// The force is 500 times the physics step, so 10 units each step at the default 0.02
-			// s.
-			rb.AddForce (0, 0, 500 * Time.fixedDeltaTime);
+			// The force is thrust times the physics step, so 10 units each step at the default
+			// 0.02 s with thrust 500.
+			rb.AddForce (0, 0, thrust * Time.fixedDeltaTime);
 		}
 		if (Input.GetKey ("down")) 
 		{
-			rb.AddForce(0, 0, -500*Time.fixedDeltaTime);
+			rb.AddForce(0, 0, -thrust*Time.fixedDeltaTime);
 		}
 		if (Input.GetKey ("left")) 
 		{
 			switch (caseSwitch) {
 			case 0:
-				rb.AddForce (-500 * Time.fixedDeltaTime, 0, 0);
+				rb.AddForce (-thrust * Time.fixedDeltaTime, 0, 0);
 				break;
 			case 1:
 				// With gravity along +x (blue), left pushes -y.
-				rb.AddForce (0, -500 * Time.fixedDeltaTime, 0);
+				rb.AddForce (0, -thrust * Time.fixedDeltaTime, 0);
 				break;
 			case 2:
-				rb.AddForce (500 * Time.fixedDeltaTime, 0, 0);
+				rb.AddForce (thrust * Time.fixedDeltaTime, 0, 0);
 				break;
 			case 3:
-				rb.AddForce (0, 500 * Time.fixedDeltaTime, 0);
+				rb.AddForce (0, thrust * Time.fixedDeltaTime, 0);
 				break;
 			default:
 				break;
@@ -113,16 +113,16 @@ public class Char : MonoBehaviour
 		{
 			switch (caseSwitch) {
 			case 0:
-				rb.AddForce (500 * Time.fixedDeltaTime, 0, 0);
+				rb.AddForce (thrust * Time.fixedDeltaTime, 0, 0);
 				break;
 			case 1:
-				rb.AddForce (0, 500 * Time.fixedDeltaTime, 0);
+				rb.AddForce (0, thrust * Time.fixedDeltaTime, 0);
 				break;
 			case 2:
-				rb.AddForce (-500 * Time.fixedDeltaTime, 0, 0);
+				rb.AddForce (-thrust * Time.fixedDeltaTime, 0, 0);
 				break;
 			case 3:
-				rb.AddForce (0, -500 * Time.fixedDeltaTime, 0);
+				rb.AddForce (0, -thrust * Time.fixedDeltaTime, 0);
 				break;
 			default:
 				break;

@@ -492,7 +492,7 @@ public class racetrack_generator : MonoBehaviour {
     void changeObstacleColorBasedUponPlayerHealth(GameObject obstacle)
     {
         // Health 0 gives cyan and 20 gives red; with 10 it is halfway between.
-        Color newRGB = Color.Lerp(Color.red, Color.cyan, ((20 - playerScript.getHealth()) / 20f));
+        Color newRGB = Color.Lerp(Color.red, Color.cyan, ((PlayerLocomotion.maxPlayerHealth - playerScript.getHealth()) / (float) PlayerLocomotion.maxPlayerHealth));
         setColor(obstacle, newRGB);
     }
 
