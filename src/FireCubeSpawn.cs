@@ -119,10 +119,10 @@ public class FireCubeSpawn : MonoBehaviour {
 		Vector3 fixed_pos;
 		Vector3 previous_position = fire_cubes [num_cubes - 2].transform.position;
 		GameObject cur_cube = fire_cubes [num_cubes - 1];
-		Vector3 cur_rend = cur_cube.GetComponent<Renderer> ().bounds.size;
-		float max_x_offset = max_x/10f + cur_rend.x;
-		float max_z_offset = max_z/10f + cur_rend.z;
-		Debug.Log ("SIZE X " + cur_rend.x); Debug.Log(max_x); Debug.Log ("X max " + max_x_offset); Debug.Log ("previous " + previous_position.x);
+		Vector3 cur_size = cur_cube.GetComponent<Renderer> ().bounds.size;
+		float max_x_offset = max_x/10f + cur_size.x;
+		float max_z_offset = max_z/10f + cur_size.z;
+		Debug.Log ("SIZE X " + cur_size.x); Debug.Log(max_x); Debug.Log ("X max " + max_x_offset); Debug.Log ("previous " + previous_position.x);
 		float x_check;
 		float z_check;
 		if (previous_position.x + max_x_offset < max_x) {

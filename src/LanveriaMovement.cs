@@ -25,10 +25,10 @@ public class LanveriaMovement : MonoBehaviour {
 			LocationManager.updateView (other.name);
 		}
 		if(other.name.Contains("Rm2Cylinder")){
-			LevelManager.DoSomethingLv1(other.gameObject);
+			LevelManager.HitCylinder(other.gameObject);
 		}
 		if(other.name.Contains("Door")){
-			LevelManager.DoSomethingLv1_5(other.gameObject);
+			LevelManager.UnlockDoor(other.gameObject);
 		}
 	}
     

@@ -17,7 +17,7 @@ public class LevelManager : MonoBehaviour {
 	private static bool switchB = false;
 	private static bool switchC = false;
 	
-	public static void DoSomethingLv1(GameObject col){
+	public static void HitCylinder(GameObject col){
 		if(col.name.Equals ("Rm2CylinderA")){
 			GameObject.Find ("SFXA").GetComponent<AudioSource>().Play ();
 			// A restarts the sequence only from a clean state; pressing A mid-sequence clears
@@ -72,7 +72,7 @@ public class LevelManager : MonoBehaviour {
 	/// <summary>
 	/// A key is consumed when used, so each key opens exactly one door pair.
 	/// </summary>
-	public static void DoSomethingLv1_5(GameObject col){
+	public static void UnlockDoor(GameObject col){
 		if(col.name.Equals("Door3")){
 			if(InventoryManager.inventory.Contains("Door Key 1")){
 				Destroy (col);

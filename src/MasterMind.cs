@@ -133,7 +133,7 @@ public class MasterMind : MonoBehaviour {
 
 	bool check_row(int wave) {
 		int count_correct = 0;
-		bool throw_away_torch = false;
+		bool row_correct = false;
 		string[] correct_locations = new string[num_cols];
 		string[] pressed_colors = new string[num_cols];
 		for (int i = 0; i < num_cols; i++) {
@@ -178,9 +178,9 @@ public class MasterMind : MonoBehaviour {
 		}
 
 		if (count_correct == num_cols) {
-			throw_away_torch = true;
+			row_correct = true;
 		}
-		return throw_away_torch;
+		return row_correct;
 	}
 
 	// generates a code that you need to match. Repeated colors are allowed
@@ -195,16 +195,16 @@ public class MasterMind : MonoBehaviour {
 	// for each index of array, 1 if it holds the checked value, otherwise -1
 	int[] matches(string[] array, string check) {
 		// Sized by num_cols, so array must have at most num_cols entries.
-		int[] lame = new int[num_cols];
+		int[] match_flags = new int[num_cols];
 		int counter = 0;
 		for (int i = 0; i < array.Length; i++) {
 			if (array[i] == check) {
-				lame[counter++] = 1;
+				match_flags[counter++] = 1;
 			} else {
-				lame[counter++] = -1;
+				match_flags[counter++] = -1;
 			}
 		}
-		return lame;
+		return match_flags;
 	}
 
 	int contains(string[] array, string check) {

@@ -15,7 +15,7 @@ public class PlayerHandler : MonoBehaviour {
 
 	// material variables
 	public Material death_material;
-	private Texture start;
+	private Texture start_texture;
 
 	// powerups variables
 	public int num_powerups;
@@ -36,7 +36,7 @@ public class PlayerHandler : MonoBehaviour {
 		health_start = max_player_health;
 		current_health = health_start;
 
-		start = gameObject.GetComponent<Renderer> ().material.mainTexture;
+		start_texture = gameObject.GetComponent<Renderer> ().material.mainTexture;
 
 		// One slot per powerup; a slot holding 1 means it is owned. num_powerups must be at least
 		// 1 or picking up the sludge powerup indexes past the end.
@@ -52,7 +52,7 @@ public class PlayerHandler : MonoBehaviour {
 			if (next_index >= num_powerups) { // edge case when changing back to normal
 				next_index = -1;
 				cur_mat_index = -1;
-				gameObject.GetComponent<Renderer> ().material.mainTexture = start;
+				gameObject.GetComponent<Renderer> ().material.mainTexture = start_texture;
 				powerup_on = false;
 			} else {
 				// An unowned slot is still stepped onto, so the next press moves past it without

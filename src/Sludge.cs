@@ -15,8 +15,8 @@ public class Sludge : MonoBehaviour {
 		// removed 3 s later.
 		if (other.gameObject.CompareTag ("Fire") || other.gameObject.CompareTag ("StickFire")) {
 			// Requires a child named SludgeFire.
-			Transform is_fire = transform.Find ("SludgeFire");
-			is_fire.gameObject.SetActive (true);
+			Transform sludge_fire = transform.Find ("SludgeFire");
+			sludge_fire.gameObject.SetActive (true);
 			GameObject smoke = (GameObject) GameObject.Instantiate(Resources.Load("SludgeSmoke"));
 			smoke.transform.position = gameObject.transform.position;
 			smoke.SetActive (true);

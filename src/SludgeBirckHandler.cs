@@ -42,8 +42,8 @@ public class SludgeBirckHandler : MonoBehaviour {
 	/// Ignites from a Fire-tagged object or any object with an active Fire-tagged child.
 	/// </summary>
 	void OnTriggerStay(Collider other) {
-		int objects_on_fire = other.gameObject.transform.childCount;
-		for (int i = 0; i < objects_on_fire; i++) {
+		int num_children = other.gameObject.transform.childCount;
+		for (int i = 0; i < num_children; i++) {
 			if (other.gameObject.transform.GetChild (i).CompareTag ("Fire") && other.gameObject.transform.GetChild (i).gameObject.activeInHierarchy) {
 				gameObject.transform.FindChild ("Fire").gameObject.SetActive (true);
 			}

@@ -22,8 +22,8 @@ public class Stick : MonoBehaviour {
 
 	void OnTriggerEnter (Collider other) {
 		if (other.CompareTag ("Fire")) {
-			Transform is_fire = transform.Find ("StickFire");
-			is_fire.gameObject.SetActive (true);
+			Transform stick_fire = transform.Find ("StickFire");
+			stick_fire.gameObject.SetActive (true);
 			onFire = true;
 		}
 	}

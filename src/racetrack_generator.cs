@@ -170,8 +170,8 @@ public class racetrack_generator : MonoBehaviour {
         // get lamps from left wall
         Transform highestParent = racetrackPieces[0].surroundingWalls.transform;
         // Child 0 is the Left Walls group; its lamp depth along z is the spacing between lamps.
-        Transform stuff = highestParent.transform.GetChild(0);
-        float wallLampThickness = stuff.transform.GetChild(0).transform.localScale.z;
+        Transform leftWalls = highestParent.transform.GetChild(0);
+        float wallLampThickness = leftWalls.transform.GetChild(0).transform.localScale.z;
 
         // get the player's position slightly ahead
         Vector3 posNow = playerScript.getPlayerPos();
@@ -189,16 +189,16 @@ public class racetrack_generator : MonoBehaviour {
         {
             lampFirstLampPosZ = -racetrackLength + racetrackPieces[1].cylinder.transform.position.z;
             highestParent = racetrackPieces[1].surroundingWalls.transform;
-            stuff = highestParent.transform.GetChild(0);
+            leftWalls = highestParent.transform.GetChild(0);
         }
 
 
 
-        float xDistFromEnd2 = posNow.z - lampFirstLampPosZ;
+        float distPastFirstLamp = posNow.z - lampFirstLampPosZ;
         // Example: 25 units past the first lamp with 10-unit lamps gives lamp index 2.
-        int currLampNum = (int)(xDistFromEnd2 / wallLampThickness);
-        Transform whichLamp2 = stuff.transform.GetChild(currLampNum);
-        Renderer rootLampRender = whichLamp2.GetComponent<Renderer>();
+        int currLampNum = (int)(distPastFirstLamp / wallLampThickness);
+        Transform currLamp = leftWalls.transform.GetChild(currLampNum);
+        Renderer rootLampRender = currLamp.GetComponent<Renderer>();
         return rootLampRender.material.GetColor("_EmissionColor");
     }
 
@@ -278,13 +278,13 @@ public class racetrack_generator : MonoBehaviour {
     {
         float result;
 
-        int rand1_100 = UnityEngine.Random.Range(0, 100);
+        int randPercent = UnityEngine.Random.Range(0, 100);
         // Range(0,100) yields 0 to 99: 0 to 50 (51%) is skinny, 51 to 90 (40%) is fat, and 91 to
         // 99 (9%) is powerups.
-        if (rand1_100 <= 50)
+        if (randPercent <= 50)
         {
             result = CreateSkinnyRoadblock(currPos, racetrackPiece);
-        }else if (rand1_100 <= 90)
+        }else if (randPercent <= 90)
         {
             result = CreateFatRoadblock(currPos, racetrackPiece);
         } else
@@ -410,37 +410,37 @@ public class racetrack_generator : MonoBehaviour {
 
     bool MakeObstacleMoving()
     {
-        int randNum2 = UnityEngine.Random.Range(0, 100);
+        int randNum = UnityEngine.Random.Range(0, 100);
         switch (getDifficulty())
         {
             case 1:
                 return false;
             case 2:
-                return (randNum2 < 15);
+                return (randNum < 15);
             case 3:
-                return (randNum2 < 25);
+                return (randNum < 25);
             case 4:
-                return (randNum2 < 35);
+                return (randNum < 35);
             default:
-                return (randNum2 < 40);
+                return (randNum < 40);
         }
     }
 
     bool MakeObstacleRotating()
     {
-        int randNum3 = UnityEngine.Random.Range(0, 100);
+        int randNum = UnityEngine.Random.Range(0, 100);
         switch (getDifficulty())
         {
             case 1:
-                return (randNum3 < 10);
+                return (randNum < 10);
             case 2:
-                return (randNum3 < 25);
+                return (randNum < 25);
             case 3:
-                return (randNum3 < 45);
+                return (randNum < 45);
             case 4:
-                return (randNum3 < 60);
+                return (randNum < 60);
             default:
-                return (randNum3 < 75);
+                return (randNum < 75);
         }
     }
 
@@ -462,9 +462,9 @@ public class racetrack_generator : MonoBehaviour {
     float CreateFatRoadblock(Vector3 startPos, GameObject racetrackPiece)
     {
         float thickness = UnityEngine.Random.Range(racetrackScale.x * 0.4f, racetrackScale.x * 0.88f);
-        int width2 = (int)UnityEngine.Random.Range(racetrackScale.x * 2, racetrackScale.x * 4);
+        int width = (int)UnityEngine.Random.Range(racetrackScale.x * 2, racetrackScale.x * 4);
         float zScale = UnityEngine.Random.Range(0.8f, 1.1f);
-        Vector3 size = new Vector3(thickness, width2, zScale);
+        Vector3 size = new Vector3(thickness, width, zScale);
 
         int roadblockCount = 1;
         for (int i = 0; i < roadblockCount; i++)
